@@ -83,7 +83,7 @@ public partial class Manager_StudentInfoUpdate : System.Web.UI.Page
                     string pageIndex = ViewState["pageIndex"].ToString();
                     string where = ViewState["where"].ToString();
                     string select = ViewState["select"].ToString();
-                    Response.Redirect("StudentInfoManager.aspx?pageCount="+pageCount+"&pageIndex="+pageIndex+"&where="+where+"&select="+select+"");
+                    Response.Redirect("ManagerStudentInfo.aspx?pageCount="+pageCount+"&pageIndex="+pageIndex+"&where="+where+"&select="+select+"");
                 }
                 else
                 {
