@@ -78,7 +78,7 @@ public class DBFun
 	public static void DownLoad(System.Web.UI.Page page, string name)
 	{
 
-		string fiename = page.Server.MapPath("~\\Manager\\Template\\") + name;
+		string fiename = page.Server.MapPath("~/Manager/Template/") + name;
 		if (File.Exists(fiename))
 		{
 			FileInfo file = new FileInfo(fiename);

@@ -33,7 +33,7 @@ public partial class Manager_ExecalReaderSScore : System.Web.UI.Page
 
     public DataTable DataTableToDB(string excelName)
     {
-        string url = Server.MapPath("Execl") + "\\" + excelName;
+        string url = Server.MapPath("Execl") + "/" + excelName;
         return DBFun.ExcelToDataTable(url, "Sheet1");
     }
 
