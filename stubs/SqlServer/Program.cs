@@ -55,7 +55,6 @@ class TdsSession(TcpClient client, string connectionString)
                     });
                 }
             }
-            catch (EndOfStreamException) { }
             catch (IOException) { }
         }
     }
