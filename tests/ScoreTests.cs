@@ -26,6 +26,10 @@ public class ScoreTests
         Assert.Equal("已经删除所有选中项!", site.Alert);
         Assert.Equal(11L, Site.Sql("select count(*) from StudentScore where StudentID = '8001'"));
         Assert.Equal(0L, Site.Sql("select count(*) from StudentScore where Score = 71"));
+        site.Click("btnDeleteSelect");
+        Assert.True(site.Response.IsSuccessStatusCode);
+        Assert.Equal("", site.Alert);
+        Assert.Equal(11L, Site.Sql("select count(*) from StudentScore where StudentID = '8001'"));
         Assert.True(Query("").CheckBoxes.Length > 0);
     }
 

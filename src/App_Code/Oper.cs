@@ -43,6 +43,8 @@ public class Oper
 			}
 		}
 		string strX = sb.ToString();
+		if (strX == "")
+			return strX;
 		//去掉最后一个字符
 		string reString = strX.Substring(0, strX.Length - 1);
 		return reString;
