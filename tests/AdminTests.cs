@@ -37,12 +37,48 @@ public class AdminTests
     [Theory]
     [InlineData("AddStudent.aspx"), InlineData("ManagerStudentInfo.aspx"), InlineData("StudentInfoLook.aspx?id=1")]
     [InlineData("StudentInfoUpdate.aspx"), InlineData("ScoreManager.aspx"), InlineData("ExecalReaderSScore.aspx")]
-    [InlineData("StudentEnrollManager.aspx"), InlineData("Tongji.aspx"), InlineData("UpdateAdminPassword.aspx")]
+    [InlineData("StudentEnrollManager.aspx"), InlineData("Tongji.aspx"), InlineData("UpdateAdminPassword.aspx"), InlineData("shoufei.aspx")]
     public void PagesSendAVisitorToTheLogin(string page)
     {
         var html = new Site().Get(page);
         Assert.Contains("window.confirm('" + NoLogin + "')", html);
         Assert.Contains("window.location.href='../Manager/AdminLogin.aspx'", html);
+    }
+
+    // A browser whose session has ended posts a page's button back: it gets only the way to the login, and nothing changes.
+    [Fact]
+    public void PostBacksAfterTheSessionEndsChangeNothing()
+    {
+        Site.Sql("insert into StudentInfo(StudentID, StudentName, Phone, isbaoming) values ('4001', '过期', '4000', 1)");
+        Site.Sql("insert into StudentScore(StudentID, Score) values ('4001', 50)");
+        Site.Sql("insert into ShouFei(StudentID, jine) values ('4001', 10)");
+        const string data = "select (select group_concat(StudentID||StudentName||Phone||isbaoming) from StudentInfo)||"
+            + "(select group_concat(StudentID||Score) from StudentScore)||(select group_concat(StudentID||jine) from ShouFei)";
+        object before = Site.Sql(data);
+        static Site Expired(string page, string query = null)
+        {
+            var site = Site.Admin();
+            site.Get(page);
+            if (query != null)
+                site.Click(query, ("txtStudentID", "4001"), ("txtQueryStudentID", "4001"));
+            return site.Expired();
+        }
+        var sites = new[] { Expired("AddStudent.aspx"), Expired("ManagerStudentInfo.aspx", "btn_submit"), Expired("ScoreManager.aspx", "btn_submit"),
+            Expired("StudentEnrollManager.aspx", "btn_submit"), Expired("shoufei.aspx", "btn_query"), Expired("Tongji.aspx"),
+            Expired("ExecalReaderSScore.aspx"), Expired("StudentInfoUpdate.aspx?pageCount=1&pageIndex=1&where=&select=0&id="
+                + Site.Sql("select CID from StudentInfo where StudentID = '4001'")) };
+        sites[0].Click("btn_addInfo", ("txtStudentID", "4002"));
+        foreach (var site in sites[1..5])
+            site.Click("btnDeleteSelect", (site.CheckBoxes[0], "on"));
+        sites[5].Click("btn_reader");
+        sites[6].Upload("btn_reader", "FileUp", "scores.xls", File.ReadAllBytes("data/scores.xls"));
+        sites[7].Click("btn_UpdateInfo", ("txtPhone", "4444"));
+        foreach (var site in sites)
+        {
+            Assert.Contains("window.confirm('" + NoLogin + "')", site.Html);
+            Assert.DoesNotContain("<form", site.Html);
+        }
+        Assert.Equal(before, Site.Sql(data));
     }
 
     [Fact]

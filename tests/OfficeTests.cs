@@ -3,7 +3,7 @@ public class OfficeTests
 {
     static Site Fees(string id)
     {
-        var site = new Site();
+        var site = Site.Admin();
         site.Get("shoufei.aspx");
         site.Click("btn_query", ("txtQueryStudentID", id));
         return site;
@@ -13,7 +13,7 @@ public class OfficeTests
     public void FeeIsCreatedThenToppedUpAndAnUnknownStudentIsRefused()
     {
         Site.Sql("insert into StudentInfo(StudentID, StudentName) values ('9101', '收费')");
-        var site = new Site();
+        var site = Site.Admin();
         site.Get("shoufei.aspx");
         site.Click("btn_submit", ("txtStudentID", "9199"), ("txtJine", "100"));
         Assert.Equal("当你没有该学号的学生!", site.Alert);

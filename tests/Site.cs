@@ -25,6 +25,9 @@ public class Site
         return site;
     }
 
+    // The same page in a browser whose session has ended: no session cookie.
+    public Site Expired() => new() { Response = Response, Html = Html };
+
     public string Get(string page) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(Root), page)));
 
     public string Click(string button, params (string, string)[] fields) =>

@@ -15,6 +15,7 @@ public partial class Manager_ScoreManager : System.Web.UI.Page
         if (Session["admin"] == null)//如果没有登陆进入登陆界面
         {
             HttpContext.Current.Response.Write("<Script Language='JavaScript'>if ( window.confirm('你还没有登录或登录超时！')) { window.location.href='../Manager/AdminLogin.aspx' }else{window.location.href='../Manager/AdminLogin.aspx' } </script>");
+            HttpContext.Current.Response.End();
             return;
         }
         if (!IsPostBack)

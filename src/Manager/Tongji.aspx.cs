@@ -9,6 +9,7 @@ public partial class Manager_Tongji : System.Web.UI.Page
     {
         if (Session["admin"] == null){
             Response.Write("<Script Language='JavaScript'>if ( window.confirm('你还没有登录或登录超时！')) { window.location.href='../Manager/AdminLogin.aspx' }else{window.location.href='../Manager/AdminLogin.aspx' } </script>");
+            Response.End();
             return;
         }
     }
