@@ -110,6 +110,14 @@ public class StudentTests
         Site.Sql("delete from StudentInfo where StudentID = '7311'");
         site.Click("btn_UpdateInfo");
         Assert.Equal("错误!没用对应的数据被修改!", site.Alert);
+
+        Site.Sql("insert into StudentInfo(StudentID, StudentName) values ('7320', 'Tom&Jerry')");
+        site = Query("", "Tom&Jerry");
+        site.Command("修改");
+        site.Click("btn_UpdateInfo", ("txtPhone", "7777"));
+        Assert.Equal("/Manager/ManagerStudentInfo.aspx", site.Url.AbsolutePath);
+        Assert.Single(site.CheckBoxes);
+        Assert.Contains("<td>7320</td>", site.Html);
     }
 
     // DoCheck ticks or clears every CheckBox1; MaxLengthCheck cuts the 备注 text at 3000 characters.

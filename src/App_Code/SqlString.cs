@@ -148,7 +148,7 @@ public class SqlString
 	/// <returns></returns>
 	public static string SelectUpdateStudentInfo(string CID)
 	{
-		return "Select StudentID,CollegeID,StudentName,Sex,birthday,Jiguan,HkAddress,Phone,Shouji,Beizhu,Img From StudentInfo where CID = " + CID + "";
+		return "Select StudentID,CollegeID,StudentName,Sex,birthday,Jiguan,HkAddress,Phone,Shouji,Beizhu,Img From StudentInfo where CID = " + int.Parse(CID) + "";
 	}
 
 	/// <summary>

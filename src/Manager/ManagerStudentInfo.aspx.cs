@@ -23,7 +23,7 @@ public partial class Manager_ManagerStudentInfo : System.Web.UI.Page
             allSelect.Attributes.Add("onclick ", "DoCheck('" + allSelect.ClientID + "');");
             object pageCount = Request["pageCount"];
             object pageIndex = Request["pageIndex"];
-            object where = Request["where"];
+            object where = Session["Where"];
             object select = Request["select"];
             if (pageCount != null && pageIndex != null && where != null && select != null)
             {
@@ -163,6 +163,7 @@ public partial class Manager_ManagerStudentInfo : System.Web.UI.Page
         int pageIndex = PagerSInfo.CurrentPageIndex;//当前页
         string where = ViewState["Where"].ToString();//查询条件
         int select = e.NewEditIndex;//选中行的行号
+        Session["Where"] = where;
         Response.Redirect("StudentInfoUpdate.aspx?pageCount=" + pageCount + "&pageIndex=" + pageIndex + "&where=" + where + "&select=" + select + "&id=" + id + "");
 
     }
