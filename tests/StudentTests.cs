@@ -120,6 +120,17 @@ public class StudentTests
         Assert.Contains("<td>7320</td>", site.Html);
     }
 
+    [Fact]
+    public void AdminsQueryingAtOnceEachGetTheirOwnStudent()
+    {
+        Students("同时", 7401, 8);
+        Parallel.For(0, 8, new ParallelOptions { MaxDegreeOfParallelism = 8 }, i =>
+        {
+            for (int n = 0; n < 3; n++)
+                Assert.Contains($"<td>{7401 + i}</td><td>同时</td>", Query($"{7401 + i}", "").Html);
+        });
+    }
+
     // DoCheck ticks or clears every CheckBox1; MaxLengthCheck cuts the 备注 text at 3000 characters.
     [Fact]
     public void ClientScriptSelectsAllAndLimitsTheRemark()

@@ -12,8 +12,10 @@ using System.Text;
 using System.Collections;
 public class DBFun
 {
-	//初始化conn变量
+	//初始化conn变量（每个线程各有一个，同时处理的请求不共用连接）
+	[ThreadStatic]
 	public static SqlConnection conn = new SqlConnection();
+	[ThreadStatic]
 	public static SqlCommand comm = new SqlCommand();
 
 	/// <summary>
@@ -21,6 +23,10 @@ public class DBFun
 	/// </summary>
 	public static void openConnection()
 	{
+		if (conn == null)
+			conn = new SqlConnection();
+		if (comm == null)
+			comm = new SqlCommand();
 		if (conn.State == ConnectionState.Closed)
 		{
 			//取连接字符串并赋予conn.ConnectionString
