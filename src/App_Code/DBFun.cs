@@ -514,15 +514,12 @@ public class DBFun
 		}
 		catch (Exception ex)
 		{
-			throw new Exception(ex.Message);
-		}
-		finally
-		{
 			if (sdr != null)
 			{
 				sdr.Close();
 			}
 			closeConnection();
+			throw new Exception(ex.Message);
 		}
 		return sdr;
 	}
