@@ -12,11 +12,11 @@ using System.Text;
 using System.Collections;
 public class DBFun
 {
-	//初始化conn变量（每个线程各有一个，同时处理的请求不共用连接）
+	//conn变量每个线程各有一个，同时处理的请求不共用连接；在openConnection中初始化
 	[ThreadStatic]
-	public static SqlConnection conn = new SqlConnection();
+	public static SqlConnection conn;
 	[ThreadStatic]
-	public static SqlCommand comm = new SqlCommand();
+	public static SqlCommand comm;
 
 	/// <summary>
 	/// 打开连接
