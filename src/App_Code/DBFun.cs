@@ -84,10 +84,10 @@ public class DBFun
 	public static void DownLoad(System.Web.UI.Page page, string name)
 	{
 
-		string fiename = page.Server.MapPath("~/Manager/Template/") + name;
-		if (File.Exists(fiename))
+		string fileName = page.Server.MapPath("~/Manager/Template/") + name;
+		if (File.Exists(fileName))
 		{
-			FileInfo file = new FileInfo(fiename);
+			FileInfo file = new FileInfo(fileName);
 			page.Response.ContentEncoding = System.Text.Encoding.GetEncoding("UTF-8");
 			page.Response.AddHeader("Content-Disposition", "attachment; filename=" + page.Server.UrlEncode(file.Name));
 			page.Response.AddHeader("Content-length", file.Length.ToString());
@@ -265,10 +265,10 @@ public class DBFun
 			}
 			string extensionName = System.IO.Path.GetExtension(myFileUpload.FileName).ToLower();
 			string strError = "";
-			for (int two = 0; two < allowExtensions.Length; two++)
+			for (int i = 0; i < allowExtensions.Length; i++)
 			{
-				strError = strError + ((two == allowExtensions.Length - 1) ? allowExtensions[two] : allowExtensions[two] + ",");
-				if (extensionName == allowExtensions[two])
+				strError = strError + ((i == allowExtensions.Length - 1) ? allowExtensions[i] : allowExtensions[i] + ",");
+				if (extensionName == allowExtensions[i])
 					isok = true;
 			}
 
@@ -676,7 +676,7 @@ public class DBFun
 	}
 
 	/// <summary>
-	///  执行SQL语句（支持分面）
+	///  执行SQL语句（支持分页）
 	/// </summary>
 	/// <param name="sqlstr"></param>
 	/// <param name="StartIndex"></param>

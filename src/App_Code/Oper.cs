@@ -29,12 +29,12 @@ public class Oper
 		return sb.ToString();
 	}
 
-	public static string AllSelectItem(GridView Gridview, string chekName, string key)
+	public static string AllSelectItem(GridView Gridview, string checkBoxName, string key)
 	{
 		StringBuilder sb = new StringBuilder();
 		for (int i = 0; i < Gridview.Rows.Count; i++)
 		{
-			CheckBox chk = (CheckBox)Gridview.Rows[i].FindControl(chekName);
+			CheckBox chk = (CheckBox)Gridview.Rows[i].FindControl(checkBoxName);
 			if (chk.Checked)
 			{
 				sb.Append(Gridview.DataKeys[i][key].ToString());

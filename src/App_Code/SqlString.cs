@@ -57,14 +57,14 @@ public class SqlString
 	/// <param name="jiguan"></param>
 	/// <param name="HkAddress"></param>
 	/// <param name="Phone"></param>
-	/// <param name="Shuoji"></param>
+	/// <param name="Shouji"></param>
 	/// <param name="beizhu"></param>
 	/// <returns></returns>
-	public static string InsertStudentInfo(string StudentID, string collegeID, string StudentName, string Sex, string birthday, string jiguan, string HkAddress, string Phone, string Shuoji, string beizhu)
+	public static string InsertStudentInfo(string StudentID, string collegeID, string StudentName, string Sex, string birthday, string jiguan, string HkAddress, string Phone, string Shouji, string beizhu)
 	{
 		return "insert into StudentInfo(StudentID,SPassword,CollegeID,StudentName,Sex,birthday,Jiguan,HkAddress,Phone,Shouji,Beizhu)" +
 				"Values('" + EscapeSql(StudentID) + "','" + EscapeSql(StudentID) + "','" + EscapeSql(collegeID) + "','" + EscapeSql(StudentName) + "','" + EscapeSql(Sex) + "','"
-				+ EscapeSql(birthday) + "','" + EscapeSql(jiguan) + "','" + EscapeSql(HkAddress) + "','" + EscapeSql(Phone) + "','" + EscapeSql(Shuoji) + "','" + EscapeSql(beizhu) + "');";
+				+ EscapeSql(birthday) + "','" + EscapeSql(jiguan) + "','" + EscapeSql(HkAddress) + "','" + EscapeSql(Phone) + "','" + EscapeSql(Shouji) + "','" + EscapeSql(beizhu) + "');";
 
 	}
 
@@ -111,16 +111,16 @@ public class SqlString
 	/// <param name="jiguan"></param>
 	/// <param name="HkAddress"></param>
 	/// <param name="Phone"></param>
-	/// <param name="Shuoji"></param>
+	/// <param name="Shouji"></param>
 	/// <param name="beizhu"></param>
 	/// <param name="CID"></param>
 	/// <returns></returns>
 	public static string UpdateStudentInfo(string StudentID, string CollegeID, string StudentName, string Sex, string birthday, string jiguan, string HkAddress,
-		string Phone, string Shuoji, string beizhu, string CID)
+		string Phone, string Shouji, string beizhu, string CID)
 	{
 		string Update = "Update StudentInfo Set StudentID='{0}',CollegeID='{1}',StudentName='{2}',Sex='{3}',birthday='{4}',Jiguan='{5}',HkAddress='{6}',Phone='{7}'," +
 				"Shouji='{8}',Beizhu='{9}' where CID ={10}";
-		return string.Format(Update, EscapeSql(StudentID), EscapeSql(CollegeID), EscapeSql(StudentName), EscapeSql(Sex), EscapeSql(birthday), EscapeSql(jiguan), EscapeSql(HkAddress), EscapeSql(Phone), EscapeSql(Shuoji), EscapeSql(beizhu), CID);
+		return string.Format(Update, EscapeSql(StudentID), EscapeSql(CollegeID), EscapeSql(StudentName), EscapeSql(Sex), EscapeSql(birthday), EscapeSql(jiguan), EscapeSql(HkAddress), EscapeSql(Phone), EscapeSql(Shouji), EscapeSql(beizhu), CID);
 	}
 	/// <summary>
 	/// 查询查找的数据

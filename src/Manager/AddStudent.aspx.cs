@@ -32,7 +32,7 @@ public partial class Manager_AddStudent : System.Web.UI.Page
         string jiguan = txtjiguan.Text;
         string studentName = txtName.Text;
         string phone = txtPhone.Text;
-        string bithdate=txtShengri.Text;
+        string birthdate=txtShengri.Text;
         string studentID = txtStudentID.Text;
         string shouji= txtsuoji.Text;
         string sex = ddlSex.Text;
@@ -45,7 +45,7 @@ public partial class Manager_AddStudent : System.Web.UI.Page
         }
         try
         {
-            bool flag = DBFun.ExecuteUpdate(SqlString.InsertStudentInfo(studentID,collegeID,studentName,sex,bithdate,jiguan,hkAddress,phone,shouji,beizhu));
+            bool flag = DBFun.ExecuteUpdate(SqlString.InsertStudentInfo(studentID,collegeID,studentName,sex,birthdate,jiguan,hkAddress,phone,shouji,beizhu));
             if (flag){
                 Oper.MessagePop(this, "已经新的学生！");
             }

@@ -133,7 +133,7 @@ public partial class Manager_ManagerStudentInfo : System.Web.UI.Page
         }
 
     }
-    private string AllSelectItem()//获得所有checkbox选中的itemtou
+    private string AllSelectItem()//获得所有checkbox选中的item
     {
         StringBuilder sb = new StringBuilder();
         
@@ -146,12 +146,12 @@ public partial class Manager_ManagerStudentInfo : System.Web.UI.Page
                 sb.Append(',');
             }
         }
-        string a = sb.ToString();
-        if (a == "")
+        string selected = sb.ToString();
+        if (selected == "")
         {
-            return a;
+            return selected;
         }
-        string cids = a.Substring(0, a.Length - 1);
+        string cids = selected.Substring(0, selected.Length - 1);
         return cids;
     }
     protected void ViewStudentInfo_RowEditing(object sender, GridViewEditEventArgs e)

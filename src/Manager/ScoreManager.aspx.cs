@@ -94,13 +94,13 @@ public partial class Manager_ScoreManager : System.Web.UI.Page
     protected void view_Score_RowUpdating(object sender, GridViewUpdateEventArgs e)
     {
         //通过GridView的前台控件获取编辑时文本框的值
-        string coursse = ((TextBox)(view_Score.Rows[e.RowIndex].Cells[1].Controls[0])).Text;
+        string studentID = ((TextBox)(view_Score.Rows[e.RowIndex].Cells[1].Controls[0])).Text;
         string score = ((TextBox)(view_Score.Rows[e.RowIndex].Cells[2].Controls[0])).Text;
         string cid = view_Score.DataKeys[e.RowIndex]["CID"].ToString();
        
         try
         {
-            bool flag = DBFun.ExecuteUpdate(SqlString.UpdateScore(cid, coursse, score));
+            bool flag = DBFun.ExecuteUpdate(SqlString.UpdateScore(cid, studentID, score));
             if (flag)
             {
                 Oper.MessagePop(this, "修改成功");

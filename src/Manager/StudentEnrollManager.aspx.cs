@@ -20,9 +20,9 @@ public partial class Manager_StudentEnrollManager : System.Web.UI.Page
 
     protected void View_Enroll_RowCreated(object sender, GridViewRowEventArgs e)
     {
-        for (int var = 0; var < e.Row.Cells.Count; var++)
+        for (int i = 0; i < e.Row.Cells.Count; i++)
         {
-            e.Row.Cells[var].Attributes.Add("style", "word-break :break-all ; word-wrap:break-word");
+            e.Row.Cells[i].Attributes.Add("style", "word-break :break-all ; word-wrap:break-word");
         }
     }
 
@@ -69,12 +69,12 @@ public partial class Manager_StudentEnrollManager : System.Web.UI.Page
 
     protected void btnDeleteSelect_Click(object sender, System.EventArgs e)
     {
-        string log = Oper.AllSelectItem(View_Enroll, "CheckBox1", "CID");
-        if (log != "")
+        string cids = Oper.AllSelectItem(View_Enroll, "CheckBox1", "CID");
+        if (cids != "")
         {
             try
             {
-                bool res = DBFun.ExecuteUpdate(SqlString.DeleteStudentBaoming(log));
+                bool res = DBFun.ExecuteUpdate(SqlString.DeleteStudentBaoming(cids));
                 if (res)
                 {
                     Oper.MessagePop(this, "已删除所有选中项!");

@@ -17,8 +17,8 @@ public partial class Manager_StudentInfoLook : System.Web.UI.Page
             object id = Request["id"];
             if (id != null)
             {
-                System.Data.DataRow read = DBFun.GetDataRow(SqlString.SelectUpdateStudentInfo(id.ToString()));
-                this.showData(read);
+                System.Data.DataRow row = DBFun.GetDataRow(SqlString.SelectUpdateStudentInfo(id.ToString()));
+                this.showData(row);
             }
         }
     }

@@ -30,7 +30,7 @@ public partial class Manager_StudentInfoUpdate : System.Web.UI.Page
                 DataRow row = DBFun.GetDataRow(SqlString.SelectUpdateStudentInfo(id.ToString()));
                 if (row != null)
                 {
-                    bindUpdateDate(row);
+                    bindUpdateData(row);
                     ViewState["id"] = id;
                     ViewState["pageCount"] = pageCount;
                     ViewState["pageIndex"] = pageIndex;
@@ -44,7 +44,7 @@ public partial class Manager_StudentInfoUpdate : System.Web.UI.Page
         }    
     }
     #region
-    public void bindUpdateDate(DataRow row)
+    public void bindUpdateData(DataRow row)
     {
         DBFun.FillSexDw(ddlSex); //加载性别
         ddlSex.Text = row["Sex"].ToString();
@@ -72,13 +72,13 @@ public partial class Manager_StudentInfoUpdate : System.Web.UI.Page
             string jiguan = txtjiguan.Text;
             string studentName = txtName.Text;
             string phone = txtPhone.Text;
-            string bithdate = txtShengri.Text;
+            string birthdate = txtShengri.Text;
             string studentID = txtStudentID.Text;
             string shouji = txtsuoji.Text;
             string sex = ddlSex.Text;
             try
             {
-                bool flag = DBFun.ExecuteUpdate(SqlString.UpdateStudentInfo(studentID, collegeID, studentName, sex, bithdate, jiguan, hkAddress, phone, shouji, beizhu,id.ToString()));
+                bool flag = DBFun.ExecuteUpdate(SqlString.UpdateStudentInfo(studentID, collegeID, studentName, sex, birthdate, jiguan, hkAddress, phone, shouji, beizhu,id.ToString()));
                 if (flag) {
                     string pageCount = ViewState["pageCount"].ToString();
                     string pageIndex = ViewState["pageIndex"].ToString();

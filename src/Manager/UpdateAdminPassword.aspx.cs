@@ -21,7 +21,7 @@ public partial class Manager_UpdateAdminPassword : System.Web.UI.Page
         //密码修改
         string username = txtUsername.Text;
         string password = txtPassword.Text;
-        string newassword = txtnewPassword.Text;
+        string newPassword = txtnewPassword.Text;
         string newpasswordTow = txtnewPasswordTow.Text;
         object flag = DBFun.ExecuteScalar(SqlString.selectAdminLogin(username, password));
         if (flag == null)
@@ -31,7 +31,7 @@ public partial class Manager_UpdateAdminPassword : System.Web.UI.Page
         }
         try
         {
-            bool update = DBFun.ExecuteUpdate(SqlString.UpdateAdminLoginPassword(newassword));
+            bool update = DBFun.ExecuteUpdate(SqlString.UpdateAdminLoginPassword(newPassword));
             if (update)
             {
                 Oper.MessagePop(this, "密码已经修改!");
