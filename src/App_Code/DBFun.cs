@@ -186,8 +186,8 @@ public class DBFun
 		{
 			DataView DV;
 			DV = GetDataView(strqry);
-			ddlist.DataValueField = DV.Table.Columns[0].Caption.ToString();
-			ddlist.DataTextField = DV.Table.Columns[1].Caption.ToString();
+			ddlist.DataValueField = DV.Table.Columns[0].Caption;
+			ddlist.DataTextField = DV.Table.Columns[1].Caption;
 			ddlist.DataSource = DV;
 			ddlist.DataBind();
 			ddlist.Items.Add(new ListItem("选择", "0"));
@@ -238,8 +238,8 @@ public class DBFun
 		{
 			DataView DV;
 			DV = GetDataView(strqry);
-			lb.DataValueField = DV.Table.Columns[0].Caption.ToString();
-			lb.DataTextField = DV.Table.Columns[1].Caption.ToString();
+			lb.DataValueField = DV.Table.Columns[0].Caption;
+			lb.DataTextField = DV.Table.Columns[1].Caption;
 			lb.DataSource = DV;
 			lb.DataBind();
 
@@ -371,7 +371,7 @@ public class DBFun
 			openConnection();
 			comm.CommandType = CommandType.Text;
 			comm.CommandText = sqlstr;
-			val = Convert.ToInt32(comm.ExecuteNonQuery());
+			val = comm.ExecuteNonQuery();
 		}
 		catch (Exception ex)
 		{

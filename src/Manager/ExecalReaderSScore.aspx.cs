@@ -20,10 +20,8 @@ public partial class Manager_ExecalReaderSScore : System.Web.UI.Page
         string fileName = "StudentScore.xls";
         try
         {
-            FileUpload FileLoad = this.FileUp;
-            DataTable dt = new DataTable();
-            DBFun.Upload(FileLoad, new string[] { ".xls" }, 10, Server.MapPath("~/Manager/Execl/"), fileName);
-            dt = DataTableToDB(fileName);
+            DBFun.Upload(FileUp, new string[] { ".xls" }, 10, Server.MapPath("~/Manager/Execl/"), fileName);
+            DataTable dt = DataTableToDB(fileName);
             ExecalWriter(dt);
         }
         catch (System.Exception E1)

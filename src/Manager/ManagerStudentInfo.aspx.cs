@@ -35,7 +35,7 @@ public partial class Manager_ManagerStudentInfo : System.Web.UI.Page
               ViewState["QuerySql"] = sql;
               ViewState["queryCountSql"] = sqlCount;
               ViewState["Where"] = where;
-                ViewStudentInfo.SelectedIndex = Convert.ToInt32(select.ToString()) ;
+                ViewStudentInfo.SelectedIndex = Convert.ToInt32(select);
             }
         }
     }
@@ -95,7 +95,7 @@ public partial class Manager_ManagerStudentInfo : System.Web.UI.Page
     //记录总数
     public void pageCount(string sql)
     {
-        PagerSInfo.RecordCount = Convert.ToInt32(DBFun.ExecuteScalar(sql).ToString());
+        PagerSInfo.RecordCount = Convert.ToInt32(DBFun.ExecuteScalar(sql));
     }
     //绑定数据
     public void bindData(string sql)
