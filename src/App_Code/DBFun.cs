@@ -91,7 +91,7 @@ public class DBFun
 			page.Response.ContentEncoding = System.Text.Encoding.GetEncoding("UTF-8");
 			page.Response.AddHeader("Content-Disposition", "attachment; filename=" + page.Server.UrlEncode(file.Name));
 			page.Response.AddHeader("Content-length", file.Length.ToString());
-			page.Response.ContentType = "appliction/octet-stream";
+			page.Response.ContentType = "application/octet-stream";
 			page.Response.WriteFile(file.FullName);
 			page.Response.End();
 		}

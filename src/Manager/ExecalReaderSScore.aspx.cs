@@ -20,9 +20,9 @@ public partial class Manager_ExecalReaderSScore : System.Web.UI.Page
         string fileName = "StudentScore.xls";
         try
         {
-            DBFun.Upload(FileUp, new string[] { ".xls" }, 10, Server.MapPath("~/Manager/Execl/"), fileName);
+            DBFun.Upload(FileUp, new string[] { ".xls" }, 10, Server.MapPath("~/Manager/Excel/"), fileName);
             DataTable dt = DataTableToDB(fileName);
-            ExecalWriter(dt);
+            ExcelWriter(dt);
         }
         catch (System.Exception E1)
         {
@@ -32,11 +32,11 @@ public partial class Manager_ExecalReaderSScore : System.Web.UI.Page
 
     public DataTable DataTableToDB(string excelName)
     {
-        string url = Server.MapPath("Execl") + "/" + excelName;
+        string url = Server.MapPath("Excel") + "/" + excelName;
         return DBFun.ExcelToDataTable(url, "Sheet1");
     }
 
-    private void ExecalWriter(DataTable datatable)
+    private void ExcelWriter(DataTable datatable)
     {
         string[] sql = new string[datatable.Rows.Count];
         try
