@@ -23,7 +23,7 @@ public class AdminTests
     {
         var site = Site.Admin();
         var links = Regex.Matches(site.Html, "href=\"([^\"]+)\"").Select(m => m.Groups[1].Value).ToList();
-        Assert.Equal(["AddStudent.aspx", "ManagerStudentInfo.aspx", "ScoreManager.aspx", "ExecalReaderSScore.aspx",
+        Assert.Equal(["AddStudent.aspx", "ManagerStudentInfo.aspx", "ScoreManager.aspx", "ExcelReaderSScore.aspx",
             "shoufei.aspx", "StudentEnrollManager.aspx", "Tongji.aspx", "UpdateAdminPassword.aspx"], links);
         foreach (var link in links)
         {
@@ -36,7 +36,7 @@ public class AdminTests
 
     [Theory]
     [InlineData("AddStudent.aspx"), InlineData("ManagerStudentInfo.aspx"), InlineData("StudentInfoLook.aspx?id=1")]
-    [InlineData("StudentInfoUpdate.aspx"), InlineData("ScoreManager.aspx"), InlineData("ExecalReaderSScore.aspx")]
+    [InlineData("StudentInfoUpdate.aspx"), InlineData("ScoreManager.aspx"), InlineData("ExcelReaderSScore.aspx")]
     [InlineData("StudentEnrollManager.aspx"), InlineData("Tongji.aspx"), InlineData("UpdateAdminPassword.aspx"), InlineData("shoufei.aspx")]
     public void PagesSendAVisitorToTheLogin(string page)
     {
@@ -65,7 +65,7 @@ public class AdminTests
         }
         var sites = new[] { Expired("AddStudent.aspx"), Expired("ManagerStudentInfo.aspx", "btn_submit"), Expired("ScoreManager.aspx", "btn_submit"),
             Expired("StudentEnrollManager.aspx", "btn_submit"), Expired("shoufei.aspx", "btn_query"), Expired("Tongji.aspx"),
-            Expired("ExecalReaderSScore.aspx"), Expired("StudentInfoUpdate.aspx?pageCount=1&pageIndex=1&where=&select=0&id="
+            Expired("ExcelReaderSScore.aspx"), Expired("StudentInfoUpdate.aspx?pageCount=1&pageIndex=1&where=&select=0&id="
                 + Site.Sql("select CID from StudentInfo where StudentID = '4001'")) };
         sites[0].Click("btn_addInfo", ("txtStudentID", "4002"));
         foreach (var site in sites[1..5])

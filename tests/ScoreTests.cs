@@ -57,7 +57,7 @@ public class ScoreTests
     public void ImportAddsTheSheetsRowsAndRefusesNoFileOrAnotherKind()
     {
         var site = Site.Admin();
-        site.Get("ExecalReaderSScore.aspx");
+        site.Get("ExcelReaderSScore.aspx");
         site.Upload("btn_reader", "FileUp", "", []);
         Assert.Equal("请选择要上传的文件！", site.Alert);
         site.Upload("btn_reader", "FileUp", "scores.txt", "7001,81"u8.ToArray());
@@ -74,7 +74,7 @@ public class ScoreTests
     public void TemplateDownloadsAsAnAttachment()
     {
         var site = Site.Admin();
-        site.Get("ExecalReaderSScore.aspx");
+        site.Get("ExcelReaderSScore.aspx");
         site.Command("下载模板");
         Assert.Equal("attachment; filename=StudentScore.xls", string.Join(",", site.Response.Content.Headers.GetValues("Content-Disposition")));
         Assert.Equal(File.ReadAllBytes("../../../../src/Manager/Template/StudentScore.xls"), site.Response.Content.ReadAsByteArrayAsync().Result);

@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 
-public partial class Manager_ExecalReaderSScore : System.Web.UI.Page
+public partial class Manager_ExcelReaderSScore : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="ExecalReaderSScore.aspx.cs" Inherits="Manager_ExecalReaderSScore" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="ExcelReaderSScore.aspx.cs" Inherits="Manager_ExcelReaderSScore" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
