@@ -296,7 +296,7 @@ public class SqlString
 	/// </summary>
 	/// <param name="StudentID"></param>
 	/// <returns></returns>
-	public static string SelectIsExistStduentShouFei(string StudentID)
+	public static string SelectIsExistStudentShouFei(string StudentID)
 	{
 		return "Select CID From ShouFei where StudentID = '" + EscapeSql(StudentID) + "'";
 	}

@@ -32,7 +32,7 @@ public partial class Manager_shoufei : System.Web.UI.Page
             Oper.MessagePop(this, "当你没有该学号的学生!");
             return;
         }
-        object isExist = DBFun.ExecuteScalar(SqlString.SelectIsExistStduentShouFei(studentID));
+        object isExist = DBFun.ExecuteScalar(SqlString.SelectIsExistStudentShouFei(studentID));
         bool flag =false;
         try
         {
